@@ -163,7 +163,7 @@ namespace Artech.TemplateEngine
 
 		private void  CompileReferenceBlock()
 		{
-			m_ReferenceBlock =(Template)new ReferenceBlock();
+			m_ReferenceBlock =new ReferenceBlock();
 		}
 	
 
