@@ -190,10 +190,10 @@ namespace Artech.TemplateEngine
 			// Builds the key argument list from the read-only copies of the key columns, e.g. keys
 			// A and B give "&GridRow.AReadOnly,&GridRow.BReadOnly". With no primary key attributes
 			// the list stays empty and Load is emitted with no arguments.
-			string cPKLIst="";
+			string cPKList="";
 			foreach(TransactionAttribute att in DktBCParams.Transaction.Structure.Root.PrimaryKey)
 			{
-				cPKLIst=cPKLIst + (cPKLIst==string.Empty?"":",") + "&GridRow." + att.Name + "ReadOnly";
+				cPKList=cPKList + (cPKList==string.Empty?"":",") + "&GridRow." + att.Name + "ReadOnly";
 			}
 			
 			Write(writer, "<Part type=\"");
@@ -229,7 +229,7 @@ namespace Artech.TemplateEngine
 			Write(writer, "\tDo Case\r\n");
 		    Write(writer, "\t\tCase &GridRow.Mode = TrnMode.Delete\r\n");
 			Write(writer, "\t\t\t&BusinessComponent.Load(");
-			Write(writer, cPKLIst);
+			Write(writer, cPKList);
 			Write(writer, ")\r\n");
 			Write(writer, DktBCParams.TemplateHelper.GetObjectStandardEventStartCode(StandardEvent.BeforeDelete));
 			Write(writer, "\r\n");
@@ -239,7 +239,7 @@ namespace Artech.TemplateEngine
 			Write(writer, "&BusinessComponent.Delete()\r\n");
 			Write(writer, "\t\tCase &GridRow.Mode = TrnMode.Update\r\n");
 			Write(writer, "\t\t\t&BusinessComponent.Load(");
-			Write(writer, cPKLIst);
+			Write(writer, cPKList);
 			Write(writer, ")\r\n");
 			Write(writer, DktBCParams.TemplateHelper.GetObjectStandardEventStartCode(StandardEvent.BeforeSave));
 			Write(writer, "\r\n");
